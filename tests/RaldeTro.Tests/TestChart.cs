@@ -1,0 +1,101 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Cymeren.ZenriNia;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Cymeren.ZenriNia.Tests
+{
+    /// <summary>
+    /// A RaldeTro configured as the example does it (秒/分/時, 温度 0–100 and 圧力 0–50, one
+    /// series on each), shown in a Form so that it has loaded.
+    /// </summary>
+    public sealed class TestChart : IDisposable
+    {
+        public readonly Form Form = new Form();
+        public readonly RaldeTro Graph = new RaldeTro();
+
+        public TestChart() : this(null) { }
+
+        /// <param name="configure">runs after the set-up, before the form is shown</param>
+        public TestChart(Action<RaldeTro> configure)
+        {
+            Graph.AxisX.SaveAxisConvList.Add(new AxisConvertInfo("秒", 1, 1, 4, 5, 0));
+            Graph.AxisX.SaveAxisConvList.Add(new AxisConvertInfo("分", 1, 60, 4, 5, 0));
+            Graph.AxisX.SaveAxisConvList.Add(new AxisConvertInfo("時", 1, 3600, 4, 5, 0));
+            Graph.AxisYList.Add(Axis("温度", 100, Color.Red));
+            Graph.AxisYList.Add(Axis("圧力", 50, Color.Blue));
+            Graph.Y_Count = 2;
+            Graph.PanelList.Add(Panel("温度", Color.Red));
+            Graph.PanelList.Add(Panel("圧力", Color.Blue));
+            if (configure != null) configure(Graph);
+
+            Form.ClientSize = new Size(900, 600);
+            Graph.Dock = DockStyle.Fill;
+            Form.Controls.Add(Graph);
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        public static AxisInfoY Axis(string name, float max, Color color)
+        {
+            AxisInfoY axis = new AxisInfoY(name, 0, max, name + "の説明", color);
+            axis.Scale = 1;
+            axis.ScaleWidth = 4;
+            axis.Tani = name == "温度" ? "℃" : "kPa";
+            return axis;
+        }
+
+        public static GraphPanel Panel(string axisName, Color color)
+        {
+            GraphPanel panel = new GraphPanel();
+            panel.Name = axisName;
+            panel.AxisYName = axisName;
+            panel.GraphColor = color;
+            panel.Description = axisName + "の系列";
+            return panel;
+        }
+
+        /// <summary>Feeds one point and grows the axis as the example's timer does.</summary>
+        public void Add(string panel, float x, float y)
+        {
+            Assert.True(Graph.SetData(panel, new PointF(x, y)));
+            Graph.AddPoints();
+        }
+
+        /// <summary>A copy of an off-screen bitmap whose pixels a test reads.</summary>
+        public static Bitmap Snapshot(MemoryGraphics mem)
+        {
+            Bitmap bmp = new Bitmap(mem.Width, mem.Height);
+            using (Graphics g = Graphics.FromImage(bmp)) mem.Render(g);
+            return bmp;
+        }
+
+        /// <summary>The control as it is painted on the screen.</summary>
+        public Bitmap Screen()
+        {
+            Application.DoEvents();
+            Bitmap bmp = new Bitmap(Graph.Width, Graph.Height);
+            Graph.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+            return bmp;
+        }
+
+        /// <summary>Whether any pixel of the colour lies within radius of (x, y).</summary>
+        public static bool HasColorNear(Bitmap bmp, int x, int y, Color color, int radius = 2)
+        {
+            for (int i = x - radius; i <= x + radius; i++)
+                for (int j = y - radius; j <= y + radius; j++)
+                    if (i >= 0 && j >= 0 && i < bmp.Width && j < bmp.Height && bmp.GetPixel(i, j).ToArgb() == color.ToArgb())
+                        return true;
+            return false;
+        }
+
+        public void Dispose()
+        {
+            Form.Close();
+            Form.Dispose();
+        }
+    }
+}
