@@ -548,6 +548,9 @@ namespace Cymeren.ZenriNia
             }
 
             m_axisX.Tani = unit;
+
+            // すべてのパネルを再描画
+            RedrawAllPanel();
         }
 
         public void ChangeScaleReduction()
@@ -629,6 +632,9 @@ namespace Cymeren.ZenriNia
             }
 
             m_axisX.Tani = unit;
+
+            // すべてのパネルを再描画
+            RedrawAllPanel();
         }
 
         public void ChangeScaleExtension()
@@ -705,6 +711,7 @@ namespace Cymeren.ZenriNia
             {
                 AxisX.RangeMax += AxisX.AxisConvInfos[scaleD].Scale * 20;
                 ScrollX.Value = ScrollX.Maximum;
+                RedrawAllPanel();
             }
 
             // 自動スケール時、データの最大値が1000を超えた場合、または36000を超えた場合、
