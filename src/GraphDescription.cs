@@ -209,9 +209,8 @@ namespace Cymeren.ZenriNia
 
             if (m_bReDraw)
             {
-                // Clears with the control's client rectangle, not the buffer size, so where the
-                // buffer is taller than the control its lower rows are left undrawn.
-                m_memGraph.Graphics.FillRectangle(Brushes.LightYellow, this.ClientRectangle);
+                // Clears the whole buffer, so rows below the control's height are cleared too.
+                m_memGraph.Graphics.FillRectangle(Brushes.LightYellow, new Rectangle(Point.Empty, m_memGraph.Size));
                 //foreach内でカウンタを作って位置をレイアウトしている
                 int count = 0;
                 foreach (GraphPanel panel in Graph.PanelList)

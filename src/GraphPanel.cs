@@ -482,6 +482,7 @@ namespace Cymeren.ZenriNia
 
 					bAdd = false;
 					m_bReCalc = true;
+					m_bReCreate = true;
 					m_bReDraw = true;
 				}
 				else

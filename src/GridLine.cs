@@ -155,14 +155,13 @@ namespace Cymeren.ZenriNia
             {
                 // バックグラウンドイメージを描画していく
                 int x;
-                // Whole tiles that fit; e.g. a 250-wide buffer with a 100-wide image gives xCount
-                // 2. Both loops stop at count - 1, so with these numbers only tile 0 is drawn in
-                // each row.
+                // CreateMemory rounded the tile buffer up to whole tiles; e.g. a 250-wide grid with
+                // a 100-wide image gives xCount 3, and every tile is drawn.
                 int xCount = (m_memImage.Width / Image.Width);
                 int yCount = (m_memImage.Height / Image.Height);
-                for (int y = 0; y < (yCount - 1); y++)
+                for (int y = 0; y < yCount; y++)
                 {
-                    for (x = 0; x < (xCount - 1); x++)
+                    for (x = 0; x < xCount; x++)
                     {
                         m_memImage.Graphics.DrawImage(Image, new Point(Image.Width * x, Image.Height * y));
                     }
@@ -171,7 +170,7 @@ namespace Cymeren.ZenriNia
                     m_memImageUnit.Graphics.DrawImage(Image, new Point(0, Image.Height * y));
                 }
                 // Copies only the grid-sized area from the tile buffer, which CreateMemory rounded
-                // up to whole tiles, so partial tiles at the right and bottom edges are cut off.
+                // up to whole tiles, so the tiles at the right and bottom edges are cut to fit.
                 m_memImage.CopyRender(m_memGraph.Graphics, Point.Empty, Point.Empty, m_memGraph.Size);
             }
 

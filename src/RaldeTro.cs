@@ -146,6 +146,7 @@ namespace Cymeren.ZenriNia
                 if( m_bDescription != value )
                 {
                     m_bDescription = value;
+                    Description.Visible = value;
                     InvalidateGraph();
                 }
             }
@@ -328,11 +329,12 @@ namespace Cymeren.ZenriNia
                     if( panel.SysVisible && panel.UserVisible && panel.MemGraph != null )
                     {
                         // A panel bitmap shorter than the grid is drawn into a grid-height buffer,
-                        // bottom-aligned, so both bitmaps share the same bottom origin before the
-                        // scroll offsets are applied.
+                        // bottom-aligned, and a taller one is read from its extra height down, so
+                        // both bitmaps share the same bottom origin before the scroll offsets are
+                        // applied.
                         if( m_gridLine.MemGraph.Height <= panel.MemGraph.Height )
                         {
-                            panel.MemGraph.CopyRender( g, rectArea.Location, new Point( rectArea.X - m_GraphArea.AreaGraph.X - ( baseMem1.X ) + AxisX.OffsetX, rectArea.Y - m_GraphArea.AreaGraph.Y - ( baseMem1.Y ) - m_listAxisY[0].OffsetY ), rectArea.Size );
+                            panel.MemGraph.CopyRender( g, rectArea.Location, new Point( rectArea.X - m_GraphArea.AreaGraph.X - ( baseMem1.X ) + AxisX.OffsetX, rectArea.Y - m_GraphArea.AreaGraph.Y - ( baseMem1.Y ) - m_listAxisY[0].OffsetY + panel.MemGraph.Height - m_gridLine.MemGraph.Height ), rectArea.Size );
                         }
                         else
                         {

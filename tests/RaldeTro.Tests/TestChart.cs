@@ -32,6 +32,8 @@ namespace Cymeren.ZenriNia.Tests
             Graph.PanelList.Add(Panel("圧力", Color.Blue));
             if (configure != null) configure(Graph);
 
+            Form.StartPosition = FormStartPosition.Manual;
+            Form.Location = Point.Empty;
             Form.ClientSize = new Size(900, 600);
             Graph.Dock = DockStyle.Fill;
             Form.Controls.Add(Graph);
@@ -73,12 +75,16 @@ namespace Cymeren.ZenriNia.Tests
             return bmp;
         }
 
-        /// <summary>The control as it is painted on the screen.</summary>
+        /// <summary>The control as the screen shows it, its child controls included.</summary>
         public Bitmap Screen()
         {
+            Form.Refresh();
             Application.DoEvents();
-            Bitmap bmp = new Bitmap(Graph.Width, Graph.Height);
-            Graph.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+            System.Threading.Thread.Sleep(100);
+            Application.DoEvents();
+            Rectangle rect = Graph.RectangleToScreen(Graph.ClientRectangle);
+            Bitmap bmp = new Bitmap(rect.Width, rect.Height);
+            using (Graphics g = Graphics.FromImage(bmp)) g.CopyFromScreen(rect.Location, Point.Empty, rect.Size);
             return bmp;
         }
 

@@ -1,0 +1,132 @@
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Cymeren.ZenriNia.Tests
+{
+    /// <summary>The legend, the grid's background and how the series are laid over the grid.</summary>
+    public class DrawingTests
+    {
+        static bool IsColor(Bitmap bmp, int x, int y, Color color)
+        {
+            return bmp.GetPixel(x, y).ToArgb() == color.ToArgb();
+        }
+
+        [Fact]
+        public void LegendHidesAndShowsWithItsProperty()
+        {
+            using (TestChart chart = new TestChart())
+            {
+                Assert.True(IsColor(chart.Screen(), 200, 5, Color.LightYellow));
+                chart.Graph.Description_Visible = false;
+                Assert.False(IsColor(chart.Screen(), 200, 5, Color.LightYellow));
+                chart.Graph.Description_Visible = true;
+                Assert.True(IsColor(chart.Screen(), 200, 5, Color.LightYellow));
+            }
+        }
+
+        [Fact]
+        public void LegendRowBelowTheControlIsClearedBeforeEachRedraw()
+        {
+            using (TestChart chart = new TestChart(graph =>
+            {
+                graph.PanelList.Add(TestChart.Panel("温度", Color.Green));
+                graph.PanelList.Add(TestChart.Panel("温度", Color.Orange));
+                graph.PanelList.Add(TestChart.Panel("温度", Color.Purple));
+            }))
+            {
+                Control legend = chart.Graph.Controls["Description"];
+                ScrollBar scroll = (ScrollBar)legend.Controls[0];
+                scroll.Value = 1;
+                Bitmap first = chart.Screen();
+                for (int i = 0; i < 5; i++)
+                {
+                    scroll.Value = 0;
+                    scroll.Value = 1;
+                }
+                Bitmap again = chart.Screen();
+
+                // the third row now shows at y 20–40 of the legend
+                int dark = 0;
+                for (int x = 0; x < 300; x++)
+                {
+                    for (int y = 20; y < 40; y++)
+                    {
+                        Assert.Equal(first.GetPixel(x, y), again.GetPixel(x, y));
+                        if (first.GetPixel(x, y).GetBrightness() < 0.3f) dark++;
+                    }
+                }
+                Assert.True(dark > 0);
+            }
+        }
+
+        [Fact]
+        public void BackgroundImageTilesTheWholeGrid()
+        {
+            Bitmap tile = new Bitmap(300, 300);
+            using (Graphics g = Graphics.FromImage(tile)) g.Clear(Color.LightBlue);
+            using (TestChart chart = new TestChart(graph => graph.BackgroundImage = tile))
+            {
+                GridLine grid = (GridLine)typeof(RaldeTro).GetField("m_gridLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart.Graph);
+                Bitmap bmp = TestChart.Snapshot(grid.MemGraph);
+                Assert.True(IsColor(bmp, 10, 10, Color.LightBlue));
+                Assert.True(IsColor(bmp, bmp.Width - 3, bmp.Height - 3, Color.LightBlue));
+            }
+        }
+
+        [Fact]
+        public void SeriesTallerThanTheGridAxisKeepsTheBottomOrigin()
+        {
+            using (TestChart chart = new TestChart(graph => graph.PanelList["温度"].GraphColor = Color.Lime))
+            {
+                for (int x = 0; x <= 40; x += 5)
+                {
+                    chart.Add("温度", x, 10 + x / 2f);
+                }
+                Rectangle before = LimeBounds(chart.Screen());
+                chart.Graph.GridAxisYName = "圧力";
+                Assert.Equal("圧力", chart.Graph.GridAxisYName);
+                Rectangle after = LimeBounds(chart.Screen());
+
+                Assert.False(before.IsEmpty);
+                Assert.Equal(before, after);
+            }
+        }
+
+        /// <summary>The bounds of the lime series below the legend.</summary>
+        static Rectangle LimeBounds(Bitmap bmp)
+        {
+            Rectangle bounds = Rectangle.Empty;
+            for (int x = 0; x < bmp.Width; x++)
+            {
+                for (int y = 50; y < bmp.Height; y++)
+                {
+                    if (IsColor(bmp, x, y, Color.Lime))
+                    {
+                        Rectangle pixel = new Rectangle(x, y, 1, 1);
+                        bounds = bounds.IsEmpty ? pixel : Rectangle.Union(bounds, pixel);
+                    }
+                }
+            }
+            return bounds;
+        }
+
+        [Fact]
+        public void PointInsertedOutOfOrderReplacesTheOldSegment()
+        {
+            using (TestChart chart = new TestChart())
+            {
+                chart.Add("温度", 45, 14);
+                chart.Add("温度", 50, 15);
+                chart.Add("温度", 55, 17.5f);
+                chart.Add("温度", 52, 90);
+
+                Bitmap bmp = TestChart.Snapshot(chart.Graph.PanelList["温度"].MemGraph);
+                // the old 50–55 segment passed (52.5, 16.25); the spike reaches (52, 90)
+                Assert.False(TestChart.HasColorNear(bmp, 210, bmp.Height - 65, Color.Red));
+                Assert.True(TestChart.HasColorNear(bmp, 208, bmp.Height - 360, Color.Red));
+            }
+        }
+    }
+}
