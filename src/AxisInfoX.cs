@@ -37,10 +37,11 @@ namespace Cymeren.ZenriNia
         {
         }
         /// <summary>
-        /// Does not chain to the serialization base constructor. Only the default base constructor
-        /// runs, so no saved values are restored here.
+        /// The serialization base constructor restores the saved name, range, description and
+        /// colour.
         /// </summary>
         public AxisInfoX(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
         #endregion

@@ -235,8 +235,8 @@ namespace Cymeren.ZenriNia
 		{
 			bool bRe = true;
 			// Named axes get indices from -1000 upward, so they stay below the 0-based indices of
-			// the rest while keeping the order of the names. The list is not sorted here, only
-			// renumbered, so positions in the list stay as they were.
+			// the rest while keeping the order of the names. The list is then sorted and
+			// renumbered, so the named axes stand first and the others keep their order.
 			int cnt = -1000;
 			AxisInfoY axinfo;
 			foreach (string name in names)
@@ -256,6 +256,7 @@ namespace Cymeren.ZenriNia
 			}
 			if (bRe)
 			{
+				this.Sort(Compare);
 				ResetDispIndex();
 			}
 			return bRe;
