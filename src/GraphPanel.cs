@@ -533,6 +533,11 @@ namespace Cymeren.ZenriNia
 					{
 						//座標データに格納
 						m_poData.Add(poRe);
+
+						//グラフポイントを描画
+						SolidBrush br = new SolidBrush(m_color);
+						m_memGraph.Graphics.FillEllipse(br,GetEllipseRectangle(poRe,m_radius));
+						br.Dispose();
 					}
 				}
 				else

@@ -561,6 +561,12 @@ namespace Cymeren.ZenriNia
             int max = 0;
             int scaleD = 0;
 
+            this.AxisX.SaveAxisConvInfos();     // axisXの変更する値を一時保存
+            if( AxisX.AxisConvInfos.Count == 0 )
+            {
+                MessageBox.Show( "軸変換情報が設定されていません" );
+                return;
+            }
             scaleD = this.ScaleCount;
 
             // The scale index moves toward coarser units only while a further conversion entry
@@ -570,13 +576,6 @@ namespace Cymeren.ZenriNia
             {
                 ScaleCount = ScaleCount + 1;
                 scaleD++;
-
-                this.AxisX.SaveAxisConvInfos();     // axisXの変更する値を一時保存
-                if( AxisX.AxisConvInfos.Count == 0 )
-                {
-                    MessageBox.Show( "軸変換情報が設定されていません" );
-                    return;
-                }
 
                 foreach( GraphPanel panel in this.PanelList )
                 {
@@ -621,17 +620,18 @@ namespace Cymeren.ZenriNia
                 }
             }
 
-            AxisX.Scale = value;
             // Unlike the reduction path, this compares with >= against the scale truncated to int
-            // before it is multiplied by 200.
-            if( max >= (int)AxisX.Scale * 200 )
+            // before it is multiplied by 200. The range is set before the finer scale, so the
+            // tick strip is never built for the old, wider range at the new scale.
+            if( max >= (int)value * 200 )
             {
-                AxisX.RangeMax = max + AxisX.Scale * 40;
+                AxisX.RangeMax = max + value * 40;
             }
             else
             {
-                AxisX.RangeMax = AxisX.Scale * 200;
+                AxisX.RangeMax = value * 200;
             }
+            AxisX.Scale = value;
 
             m_axisX.Tani = unit;
 
@@ -667,15 +667,17 @@ namespace Cymeren.ZenriNia
                     }
                 }
 
-                AxisX.Scale = AxisX.AxisConvInfos[scaleD].Scale;   // 計算方式変更
-                if( max >= (int)AxisX.Scale * 200 )
+                // 範囲を先に狭めてから計算方式変更
+                float scale = AxisX.AxisConvInfos[scaleD].Scale;
+                if( max >= (int)scale * 200 )
                 {
-                    AxisX.RangeMax = max + AxisX.Scale * 40;
+                    AxisX.RangeMax = max + scale * 40;
                 }
                 else
                 {
-                    AxisX.RangeMax = AxisX.Scale * 200;
+                    AxisX.RangeMax = scale * 200;
                 }
+                AxisX.Scale = scale;   // 計算方式変更
                 m_axisX.Tani = AxisX.AxisConvInfos[scaleD].Tani;
 
                 ScaleCount = scaleD;

@@ -1,3 +1,6 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -35,6 +38,50 @@ namespace Cymeren.ZenriNia.Tests
             Assert.Equal("流量0L 温度1R 圧力2R", Order(list));
 
             Assert.False(list.SetDispAxisY("風速"));
+        }
+
+        [Fact]
+        public void YAxesCountAndBaseAxisFollowTheirRules()
+        {
+            using (TestChart chart = new TestChart())
+            {
+                RaldeTro graph = chart.Graph;
+                graph.Y_Count = 3;
+                graph.Y_Count = 0;
+                Assert.Equal(2, graph.Y_Count);
+                graph.Y_Count = 1;
+                Assert.Equal(1, graph.Y_Count);
+
+                Assert.True(graph.SetBaseAxisYName("圧力"));
+                Assert.Equal("圧力0L 温度1R", Order(graph.AxisYList));
+
+                bool result = true;
+                Assert.Equal(new[] { "指定されたＹ軸名は存在しません。" }, TestChart.ClosingMessageBoxes(() => result = graph.SetBaseAxisYName("風速")));
+                Assert.False(result);
+                Assert.Equal("圧力0L 温度1R", Order(graph.AxisYList));
+            }
+
+            AxisInfoYList list = ThreeAxes();
+            Assert.Throws<ArgumentOutOfRangeException>(() => list.Add(TestChart.Axis("風速", 10, Color.Black)));
+            Assert.Equal(3, list.Count);
+        }
+
+        [Fact]
+        public void ConversionInfoConvertsToTextAndToConstructorCode()
+        {
+            TypeConverter converter = TypeDescriptor.GetConverter(typeof(AxisConvertInfo));
+            AxisConvertInfo info = (AxisConvertInfo)converter.ConvertFrom("mm,0.5,1,10,3,2");
+            Assert.Equal("mm", info.Tani);
+            Assert.Equal(0.5, info.ConvValue);
+            Assert.Equal(1f, info.Scale);
+            Assert.Equal(10, info.ScaleWidth);
+            Assert.Equal(3, info.Keta整数部);
+            Assert.Equal(2, info.Keta小数部);
+            Assert.Equal("mm,0.5,1,10,3,2", converter.ConvertTo(info, typeof(string)));
+
+            InstanceDescriptor descriptor = (InstanceDescriptor)converter.ConvertTo(info, typeof(InstanceDescriptor));
+            AxisConvertInfo built = (AxisConvertInfo)descriptor.Invoke();
+            Assert.Equal("mm,0.5,1,10,3,2", converter.ConvertTo(built, typeof(string)));
         }
 
         static T RoundTrip<T>(T axis)

@@ -84,32 +84,16 @@ namespace Cymeren.ZenriNia.Tests
                 {
                     chart.Add("温度", x, 10 + x / 2f);
                 }
-                Rectangle before = LimeBounds(chart.Screen());
+                Rectangle before = TestChart.Bounds(chart.Screen(), Color.Lime);
                 chart.Graph.GridAxisYName = "圧力";
                 Assert.Equal("圧力", chart.Graph.GridAxisYName);
-                Rectangle after = LimeBounds(chart.Screen());
+                chart.Graph.GridAxisYName = "風速";
+                Assert.Equal("圧力", chart.Graph.GridAxisYName);
+                Rectangle after = TestChart.Bounds(chart.Screen(), Color.Lime);
 
                 Assert.False(before.IsEmpty);
                 Assert.Equal(before, after);
             }
-        }
-
-        /// <summary>The bounds of the lime series below the legend.</summary>
-        static Rectangle LimeBounds(Bitmap bmp)
-        {
-            Rectangle bounds = Rectangle.Empty;
-            for (int x = 0; x < bmp.Width; x++)
-            {
-                for (int y = 50; y < bmp.Height; y++)
-                {
-                    if (IsColor(bmp, x, y, Color.Lime))
-                    {
-                        Rectangle pixel = new Rectangle(x, y, 1, 1);
-                        bounds = bounds.IsEmpty ? pixel : Rectangle.Union(bounds, pixel);
-                    }
-                }
-            }
-            return bounds;
         }
 
         [Fact]
@@ -126,6 +110,57 @@ namespace Cymeren.ZenriNia.Tests
                 // the old 50–55 segment passed (52.5, 16.25); the spike reaches (52, 90)
                 Assert.False(TestChart.HasColorNear(bmp, 210, bmp.Height - 65, Color.Red));
                 Assert.True(TestChart.HasColorNear(bmp, 208, bmp.Height - 360, Color.Red));
+            }
+        }
+    
+        [Fact]
+        public void ClearEmptiesEverySeries()
+        {
+            using (TestChart chart = new TestChart())
+            {
+                foreach (GraphPanel panel in chart.Graph.PanelList)
+                {
+                    chart.Add(panel.Name, 5, 20);
+                    chart.Add(panel.Name, 10, 25);
+                }
+
+                chart.Graph.Clear();
+
+                foreach (GraphPanel panel in chart.Graph.PanelList)
+                {
+                    Assert.Equal(0, panel.CountData);
+                    Assert.True(TestChart.Bounds(TestChart.Snapshot(panel.MemGraph), panel.GraphColor).IsEmpty);
+                }
+            }
+        }
+
+        [Fact]
+        public void SeriesStyleAndUserVisibility()
+        {
+            using (TestChart chart = new TestChart(graph =>
+            {
+                graph.PanelList["温度"].WriteLine = false;
+                graph.PanelList["圧力"].GraphColor = Color.Lime;
+                graph.PanelList["圧力"].UserVisible = false;
+            }))
+            {
+                chart.Add("温度", 5, 50);
+                chart.Add("温度", 20, 50);
+                chart.Add("圧力", 5, 20);
+                chart.Add("圧力", 20, 25);
+
+                // points at 20 and 80 px, and no line between them
+                Bitmap bmp = TestChart.Snapshot(chart.Graph.PanelList["温度"].MemGraph);
+                Assert.True(TestChart.HasColorNear(bmp, 20, bmp.Height - 200, Color.Red));
+                Assert.True(TestChart.HasColorNear(bmp, 80, bmp.Height - 200, Color.Red));
+                Assert.False(TestChart.HasColorNear(bmp, 50, bmp.Height - 200, Color.Red));
+
+                // neither the series nor its legend row is on the screen
+                Bitmap screen = chart.Screen();
+                Assert.True(TestChart.Bounds(screen, Color.Lime).IsEmpty);
+                for (int x = 0; x < screen.Width; x++)
+                    for (int y = 0; y < 40; y++)
+                        Assert.NotEqual(Color.Lime.ToArgb(), screen.GetPixel(x, y).ToArgb());
             }
         }
     }

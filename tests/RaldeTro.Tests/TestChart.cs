@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Cymeren.ZenriNia;
 using Xunit;
@@ -96,6 +99,49 @@ namespace Cymeren.ZenriNia.Tests
                     if (i >= 0 && j >= 0 && i < bmp.Width && j < bmp.Height && bmp.GetPixel(i, j).ToArgb() == color.ToArgb())
                         return true;
             return false;
+        }
+
+        /// <summary>Runs the action, closing each message box that it opens; returns their texts.</summary>
+        public static List<string> ClosingMessageBoxes(Action action)
+        {
+            List<string> texts = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!form.Modal) continue;
+                    foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    {
+                        string text = field.GetValue(form) as string;
+                        if (!string.IsNullOrEmpty(text)) { texts.Add(text); break; }
+                    }
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return texts;
+        }
+
+        /// <summary>The bounds of the pixels of a colour, the legend left out.</summary>
+        public static Rectangle Bounds(Bitmap bmp, Color color)
+        {
+            Rectangle bounds = Rectangle.Empty;
+            for (int x = 0; x < bmp.Width; x++)
+            {
+                for (int y = 50; y < bmp.Height; y++)
+                {
+                    if (bmp.GetPixel(x, y).ToArgb() == color.ToArgb())
+                    {
+                        Rectangle pixel = new Rectangle(x, y, 1, 1);
+                        bounds = bounds.IsEmpty ? pixel : Rectangle.Union(bounds, pixel);
+                    }
+                }
+            }
+            return bounds;
         }
 
         public void Dispose()
