@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Cymeren.ZenriNia;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
