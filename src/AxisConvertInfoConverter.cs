@@ -37,10 +37,10 @@ namespace Cymeren.ZenriNia
 
                 AxisConvertInfo aInfo = new AxisConvertInfo();
                 aInfo.Tani = arrVal[iIndex++];
-                // Parsing uses the current thread culture, not the culture argument, so text
-                // written under a comma-decimal culture splits into extra fields.
-                aInfo.ConvValue = Double.Parse(arrVal[iIndex++]);
-                aInfo.Scale = float.Parse(arrVal[iIndex++]);
+                // Numbers are parsed with the invariant culture, as ConvertTo writes them, so a
+                // comma-decimal culture cannot split them into extra fields.
+                aInfo.ConvValue = Double.Parse(arrVal[iIndex++], System.Globalization.CultureInfo.InvariantCulture);
+                aInfo.Scale = float.Parse(arrVal[iIndex++], System.Globalization.CultureInfo.InvariantCulture);
                 aInfo.ScaleWidth = int.Parse(arrVal[iIndex++]);
                 aInfo.Keta整数部 = int.Parse(arrVal[iIndex++]);
                 aInfo.Keta小数部 = int.Parse(arrVal[iIndex++]);
@@ -74,9 +74,9 @@ namespace Cymeren.ZenriNia
                 
                 convInfoStr += ((AxisConvertInfo)value).Tani;
                 convInfoStr += ",";
-                convInfoStr += ((AxisConvertInfo)value).ConvValue;
+                convInfoStr += ((AxisConvertInfo)value).ConvValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 convInfoStr += ",";
-                convInfoStr += ((AxisConvertInfo)value).Scale;
+                convInfoStr += ((AxisConvertInfo)value).Scale.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 convInfoStr += ",";
                 convInfoStr += ((AxisConvertInfo)value).ScaleWidth;
                 convInfoStr += ",";

@@ -202,6 +202,11 @@ namespace Cymeren.ZenriNia
         /// </summary>
         private void Draw()
         {
+            // 行数が変わったときは、その高さでメモリを再確保する
+            if (m_memGraph.Height != LineHeight * DispLine)
+            {
+                m_bReCreate = true;
+            }
             if (m_bReCreate)
             {
                 CreateMemory();
@@ -306,9 +311,11 @@ namespace Cymeren.ZenriNia
             }
             else
             {
-                // Kept at a fixed range but disabled, so the value cannot move away from the top.
+                // Kept at a fixed range but disabled and back at the top, so the value cannot
+                // move away from it.
                 VScroll.Minimum = 0;
                 VScroll.Maximum = 2;
+                VScroll.Value = 0;
                 VScroll.Enabled = false;
             }
             VScroll.SmallChange = smallChange;
@@ -321,8 +328,7 @@ namespace Cymeren.ZenriNia
         /// </summary>
         private void GraphDescription_SizeChanged(object sender, EventArgs e)
         {
-            // Only a redraw is requested; the buffer is not reallocated, so a change in row count
-            // after the first allocation does not resize it.
+            // Only a redraw is requested; Draw reallocates the buffer if the row count changed.
             m_bReDraw = true;
         }
         /// <summary>

@@ -413,6 +413,12 @@ namespace Cymeren.ZenriNia
 				CreateMemory();
 			}
 
+			//軸の大きさがなく、描画先がない
+			if(m_memGraph.Graphics == null)
+			{
+				return;
+			}
+
 			SolidBrush br = new SolidBrush(m_color);
 			Pen pen = new Pen(br, m_lineWidth);
 
@@ -472,7 +478,7 @@ namespace Cymeren.ZenriNia
 			}
 
 			//サイズチェック
-			if(m_poOrgData.Count > 1)
+			if(m_poOrgData.Count > 0)
 			{
 				//中身を確認する必要があり
 				if(po.X < m_poOrgData[m_poOrgData.Count - 1].X)
@@ -497,12 +503,13 @@ namespace Cymeren.ZenriNia
 			{
 				m_poOrgData.Add(po);
 			}
-			maxAxisx = po.X;
+			MaxAxisX = po.X;
 			
 			//期限チェック
-			if(AxisX != null && AxisY != null)
+			if(AxisX != null && AxisY != null && m_memGraph.Graphics != null)
 			{
-				if(bAdd)
+				//全体の再計算待ちの間は、呼び出し側のDrawで全点を描画する
+				if(bAdd && !m_bReCalc)
 				{
 					//座標変換
 					poRe = ChangeData(po.X,po.Y);
@@ -545,6 +552,13 @@ namespace Cymeren.ZenriNia
 					//呼び出し側でDrawするから不要			
 				}
 			}
+			else
+			{
+				//軸または描画先ができてから全点を描画する
+				m_bReCalc = true;
+				m_bReCreate = true;
+				m_bReDraw = true;
+			}
 
 			return poRe;
 		}
@@ -556,6 +570,7 @@ namespace Cymeren.ZenriNia
 		{
 			m_poOrgData.Clear();
 			m_poData.Clear();
+			maxAxisx = 0;
 			m_bReCalc = true;
 			m_bReCreate = true;
 			m_bReDraw = true;

@@ -136,14 +136,15 @@ namespace Cymeren.ZenriNia
         private void Draw()
         {
             // Draw can be reached from ReBuild without MemGraph, so it reallocates here too; a
-            // null Graphics means the axis sizes were zero and nothing can be drawn.
+            // null Graphics, now or from an earlier allocation, means the axis sizes were zero
+            // and nothing can be drawn.
             if (m_bReCreate)
             {
                 CreateMemory();
-                if (m_memGraph.Graphics == null)
-                {
-                    return;
-                }
+            }
+            if (m_memGraph.Graphics == null)
+            {
+                return;
             }
 
             // バックグラウンドの描画

@@ -70,8 +70,8 @@ namespace Cymeren.ZenriNia
             m_Graphics = null;
             m_MemBitmap = null;
 
-            // This overload never sets m_size when the size is empty, so it keeps its default 0 x
-            // 0.
+            // This overload never sets m_size when a side is zero or less, so it keeps its
+            // default 0 x 0.
             CreateDoubleBuffer(width, height);
         }
         /// <summary>
@@ -106,9 +106,9 @@ namespace Cymeren.ZenriNia
 
             // サイズがNULLは指定できない
             Size sz = new Size(width, height);
-            // Size.IsEmpty is true only when both sides are zero; a size with just one side zero
-            // reaches the Bitmap constructor, which throws.
-            if (sz.IsEmpty)
+            // A side of zero or less cannot make a bitmap, so it fails here rather than in the
+            // Bitmap constructor.
+            if (sz.Width <= 0 || sz.Height <= 0)
             {
                 return false;
             }

@@ -339,11 +339,12 @@ namespace Cymeren.ZenriNia
                         else
                         {
                             // A new buffer is allocated on every paint for each short panel, and
-                            // it is never disposed here.
+                            // it is disposed once it has been copied.
                             MemoryGraphics mem1 = new MemoryGraphics( panel.MemGraph.Width, m_gridLine.MemGraph.Height );
 
                             panel.MemGraph.CopyRender( mem1.Graphics, new Point( 0, m_gridLine.MemGraph.Height - panel.MemGraph.Height ), new Point( 0, 0 ), panel.MemGraph.Size );
                             mem1.CopyRender( g, rectArea.Location, new Point( rectArea.X - m_GraphArea.AreaGraph.X - ( baseMem1.X ) + AxisX.OffsetX, rectArea.Y - m_GraphArea.AreaGraph.Y - ( baseMem1.Y ) - m_listAxisY[0].OffsetY ), rectArea.Size );
+                            mem1.Dispose();
                         }
                     }
                 }
@@ -351,7 +352,7 @@ namespace Cymeren.ZenriNia
 
             // Ｙ軸部分
             {
-                for( int i = 0; i < m_AxisYCount; i++ )
+                for( int i = 0; i < Y_Count; i++ )
                 {
                     // The first Y axis is copied as two pieces: a strip AxisY_Margin wide on its
                     // right edge that stops AxisY_Margin short of the bottom, and the rest at full
@@ -458,7 +459,7 @@ namespace Cymeren.ZenriNia
             {
                 n = 0;
             }
-            for( int i = 0; i < m_AxisYCount; i++ )
+            for( int i = 0; i < Y_Count; i++ )
             {
                 // Every visible Y axis gets the same offset, worked out from the tallest axis.
                 // Example: a 600 px scale, a 300 px draw height and a scroll value of 100 give an

@@ -28,9 +28,10 @@ namespace Cymeren.ZenriNia
         /// 問い合わせ用のメッセージボックスを表示
         /// </summary>
         /// <param name="msg"></param>
-        public static void YesNoMsgBox(string msg)
+        /// <returns>「はい」:true / 「いいえ」:false</returns>
+        public static bool YesNoMsgBox(string msg)
         {
-            MessageBox.Show(msg, "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            return MessageBox.Show(msg, "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 
         }
 

@@ -483,9 +483,9 @@ namespace Cymeren.ZenriNia
         {
             get
             {
-                // Any stale region causes a full DrawAll pass. DrawAll then decides which parts to
-                // repaint.
-                if (m_bReDrawAll_Mem || m_bReDrawAll_Tani || m_bReDrawAll_Desc)
+                // A buffer of the wrong size, or any stale region, causes a full DrawAll pass.
+                // DrawAll then reallocates and decides which parts to repaint.
+                if (m_bReCreateAll || m_bReDrawAll_Mem || m_bReDrawAll_Tani || m_bReDrawAll_Desc)
                 {
                     DrawAll();
                 }
@@ -638,14 +638,15 @@ namespace Cymeren.ZenriNia
         #region ISerializable メンバ
 
         /// <summary>
-        /// Range values are written as strings but read back with GetDouble. The two sides must
-        /// keep these keys identical.
+        /// Range values are written as round-trip invariant strings and read back with GetDouble,
+        /// which parses them with the invariant culture. The two sides must keep these keys
+        /// identical.
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("軸名", m_Name);
-            info.AddValue("レンジ最小値", m_min.ToString());
-            info.AddValue("レンジ最大値", m_max.ToString());
+            info.AddValue("レンジ最小値", m_min.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+            info.AddValue("レンジ最大値", m_max.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
             info.AddValue("軸の説明", Description);
 
             ColorConverter co = new ColorConverter();

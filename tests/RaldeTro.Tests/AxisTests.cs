@@ -59,6 +59,22 @@ namespace Cymeren.ZenriNia.Tests
                 Assert.Equal(new[] { "指定されたＹ軸名は存在しません。" }, TestChart.ClosingMessageBoxes(() => result = graph.SetBaseAxisYName("風速")));
                 Assert.False(result);
                 Assert.Equal("圧力0L 温度1R", Order(graph.AxisYList));
+
+                // hiding an axis' description narrows its bitmap as its Width says
+                AxisInfoY pressure = graph.AxisYList["圧力"];
+                Assert.Equal(70, pressure.Mem_All.Width);
+                pressure.Descript_visible = false;
+                Assert.Equal(pressure.Width, pressure.Mem_All.Width);
+
+                // a list made shorter after Y_Count 2 paints only the axes it holds
+                graph.Y_Count = 2;
+                using (Bitmap bmp = new Bitmap(graph.Width, graph.Height))
+                {
+                    graph.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+                    graph.AxisYList.RemoveAt(1);
+                    graph.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+                }
+                Assert.Equal(1, graph.Y_Count);
             }
 
             AxisInfoYList list = ThreeAxes();
@@ -82,6 +98,17 @@ namespace Cymeren.ZenriNia.Tests
             InstanceDescriptor descriptor = (InstanceDescriptor)converter.ConvertTo(info, typeof(InstanceDescriptor));
             AxisConvertInfo built = (AxisConvertInfo)descriptor.Invoke();
             Assert.Equal("mm,0.5,1,10,3,2", converter.ConvertTo(built, typeof(string)));
+
+            // a comma-decimal culture writes and reads the same text
+            TestChart.InCulture("de-DE", () =>
+            {
+                AxisConvertInfo fraction = new AxisConvertInfo("分", 1.5, 60.5f, 4, 5, 1);
+                Assert.Equal("分,1.5,60.5,4,5,1", converter.ConvertTo(fraction, typeof(string)));
+                AxisConvertInfo back = (AxisConvertInfo)converter.ConvertFrom("分,1.5,60.5,4,5,1");
+                Assert.Equal(1.5, back.ConvValue);
+                Assert.Equal(60.5f, back.Scale);
+                Assert.Equal(4, back.ScaleWidth);
+            });
         }
 
         static T RoundTrip<T>(T axis)
@@ -111,6 +138,12 @@ namespace Cymeren.ZenriNia.Tests
             Assert.Equal(200.5f, copy.RangeMax);
             Assert.Equal("経過時間", copy.Description);
             Assert.Equal(Color.DarkGreen, copy.AxisColor);
+
+            // a comma-decimal culture, and a range with eight digits
+            axis.RangeMin = 16777215;
+            TestChart.InCulture("de-DE", () => copy = RoundTrip(axis));
+            Assert.Equal(16777215f, copy.RangeMin);
+            Assert.Equal(200.5f, copy.RangeMax);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -62,6 +63,47 @@ namespace Cymeren.ZenriNia.Tests
         }
 
         [Fact]
+        public void LegendBufferAndScrollFollowTheRowCount()
+        {
+            using (TestChart chart = new TestChart())
+            {
+                Control legend = chart.Graph.Controls["Description"];
+                ScrollBar scroll = (ScrollBar)legend.Controls[0];
+                Func<MemoryGraphics> drawn = () => (MemoryGraphics)legend.GetType().GetProperty("MemGraph").GetValue(legend);
+                Assert.Equal(20, drawn().Height);
+                chart.Graph.PanelList.Add(TestChart.Panel("温度", Color.Green));
+                chart.Graph.PanelList.Add(TestChart.Panel("温度", Color.Orange));
+                chart.Graph.PanelList.Add(TestChart.Panel("温度", Color.Purple));
+                scroll.Value = 1;
+
+                // five series take three rows; the fifth is the third row's first
+                Assert.Equal(60, drawn().Height);
+                Assert.True(TestChart.HasColorNear(TestChart.Snapshot(drawn()), 30, 50, Color.Purple));
+
+                // back to one row: the disabled bar shows the top again
+                for (int i = 2; i < 5; i++) chart.Graph.PanelList[i].UserVisible = false;
+                legend.Height += 1;
+                Assert.Equal(20, drawn().Height);
+                Assert.Equal(0, scroll.Value);
+            }
+        }
+
+        [Fact]
+        public void AxisWithoutSizeLeavesItsBitmapsEmpty()
+        {
+            using (TestChart chart = new TestChart(graph => graph.AxisYList["温度"].RangeMax = 0))
+            {
+                chart.Add("温度", 5, 0);
+                chart.Add("温度", 10, 0);
+                chart.Graph.GridAxisYName = "温度";
+                GridLine grid = (GridLine)typeof(RaldeTro).GetField("m_gridLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart.Graph);
+                Assert.Null(grid.MemGraph.Graphics);
+                Assert.Null(chart.Graph.PanelList["温度"].MemGraph.Graphics);
+            }
+            Assert.False(new MemoryGraphics().CreateDoubleBuffer(100, 0));
+        }
+
+        [Fact]
         public void BackgroundImageTilesTheWholeGrid()
         {
             Bitmap tile = new Bitmap(300, 300);
@@ -110,6 +152,15 @@ namespace Cymeren.ZenriNia.Tests
                 // the old 50–55 segment passed (52.5, 16.25); the spike reaches (52, 90)
                 Assert.False(TestChart.HasColorNear(bmp, 210, bmp.Height - 65, Color.Red));
                 Assert.True(TestChart.HasColorNear(bmp, 208, bmp.Height - 360, Color.Red));
+                Assert.Equal(55f, chart.Graph.PanelList["温度"].MaxAxisX);
+
+                // a second point before the first is sorted too: no line from 45 on to 55
+                chart.Add("圧力", 50, 40);
+                chart.Add("圧力", 45, 10);
+                chart.Add("圧力", 55, 10);
+                bmp = TestChart.Snapshot(chart.Graph.PanelList["圧力"].MemGraph);
+                Assert.True(TestChart.HasColorNear(bmp, 190, bmp.Height - 100, Color.Blue));
+                Assert.False(TestChart.HasColorNear(bmp, 200, bmp.Height - 40, Color.Blue));
             }
         }
     
@@ -129,6 +180,7 @@ namespace Cymeren.ZenriNia.Tests
                 foreach (GraphPanel panel in chart.Graph.PanelList)
                 {
                     Assert.Equal(0, panel.CountData);
+                    Assert.Equal(0f, panel.MaxAxisX);
                     Assert.True(TestChart.Bounds(TestChart.Snapshot(panel.MemGraph), panel.GraphColor).IsEmpty);
                 }
             }

@@ -100,8 +100,9 @@ namespace Cymeren.ZenriNia.Tests
             return false;
         }
 
-        /// <summary>Runs the action, closing each message box that it opens; returns their texts.</summary>
-        public static List<string> ClosingMessageBoxes(Action action)
+        /// <summary>Runs the action, closing each message box that it opens, or pressing the answer's
+        /// button; returns their texts.</summary>
+        public static List<string> ClosingMessageBoxes(Action action, DialogResult answer = DialogResult.None)
         {
             List<string> texts = new List<string>();
             Timer timer = new Timer();
@@ -116,6 +117,9 @@ namespace Cymeren.ZenriNia.Tests
                         string text = field.GetValue(form) as string;
                         if (!string.IsNullOrEmpty(text)) { texts.Add(text); break; }
                     }
+                    // Mono's Yes button carries no DialogResult, only its text
+                    Button button = form.Controls.OfType<Button>().FirstOrDefault(b => answer != DialogResult.None && (b.DialogResult == answer || b.Text == answer.ToString()));
+                    if (button != null) { button.PerformClick(); continue; }
                     form.Close();
                 }
             };
@@ -123,6 +127,15 @@ namespace Cymeren.ZenriNia.Tests
             try { action(); }
             finally { timer.Dispose(); }
             return texts;
+        }
+
+        /// <summary>Runs the action under a culture, such as one that writes decimals with a comma.</summary>
+        public static void InCulture(string name, Action action)
+        {
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+            try { action(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = saved; }
         }
 
         /// <summary>The bounds of the pixels of a colour, the legend left out.</summary>
