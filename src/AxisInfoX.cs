@@ -288,6 +288,8 @@ namespace Cymeren.ZenriNia
 
             if (fontDescript != null)
                 fontDescript.Dispose();
+
+            sf.Dispose();
         }
 
         protected override void DrawMem()
@@ -314,9 +316,10 @@ namespace Cymeren.ZenriNia
 
                 m_aryPoint.Clear();
 
-                Pen axisPen = new Pen(new SolidBrush(m_color), AXIS_THICKNESS);
+                Pen axisPen = new Pen(m_color, AXIS_THICKNESS);
 
-                Pen memoriPen = new Pen(new SolidBrush(m_color), MEMORI_THICKNESS);
+                Pen memoriPen = new Pen(m_color, MEMORI_THICKNESS);
+                SolidBrush memoriBrush = new SolidBrush(m_color);
 
                 // The axis starts 20 px in. Tick positions stored in m_aryPoint are shifted back
                 // by 20.
@@ -385,14 +388,15 @@ namespace Cymeren.ZenriNia
                             string sMemoriValue = string.Format(str, m_min + m_CurrentInfo.Scale * count * 5f / kijun);
 
                             if (m_MemoriFont != null)
-                                m_memMemori.Graphics.DrawString(sMemoriValue, m_MemoriFont, new SolidBrush(m_color), rectangle, stf);
+                                m_memMemori.Graphics.DrawString(sMemoriValue, m_MemoriFont, memoriBrush, rectangle, stf);
                         }
                         else
                         {
                             string sMemoriValue = string.Format(str, m_min + m_CurrentInfo.Scale * count * 5f);
                             if (m_MemoriFont != null)                                    
-                                m_memMemori.Graphics.DrawString(sMemoriValue, m_MemoriFont, new SolidBrush(m_color), rectangle, stf);
+                                m_memMemori.Graphics.DrawString(sMemoriValue, m_MemoriFont, memoriBrush, rectangle, stf);
                         }
+                        stf.Dispose();
                     }
                     else
                     {
@@ -411,6 +415,7 @@ namespace Cymeren.ZenriNia
 
                 axisPen.Dispose();
                 memoriPen.Dispose();
+                memoriBrush.Dispose();
             }
 
             if (bRetVal)

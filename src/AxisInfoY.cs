@@ -445,6 +445,7 @@ namespace Cymeren.ZenriNia
 			{
 				fontDesc.Dispose();
 			}
+			strf.Dispose();
 		}
 
 		protected override void DrawMem()
@@ -463,6 +464,7 @@ namespace Cymeren.ZenriNia
 
 			if(bRe && !m_bReDrawMem)
 			{
+				strf.Dispose();
 				return;
 			}
 
@@ -473,9 +475,10 @@ namespace Cymeren.ZenriNia
 				m_aryPoint.Clear();
 
 				//ペンを用意
-				Pen penDRAW = new Pen(new SolidBrush(m_color),1);
+				Pen penDRAW = new Pen(m_color,1);
 				// Tick marks use a 2-pixel pen; only the main axis line uses 1 pixel.
-				Pen penMSDRAW = new Pen(new SolidBrush(m_color),2);
+				Pen penMSDRAW = new Pen(m_color,2);
+				SolidBrush brDRAW = new SolidBrush(m_color);
 				//最上部の座標(描画範囲の下から)
 				float btmax = 10;
 				//最下部の座標(描画範囲の下から)
@@ -556,7 +559,7 @@ namespace Cymeren.ZenriNia
 						//文字列を描画
 						if(m_MemoriFont != null)
 						{
-							m_memMemori.Graphics.DrawString(tmp,m_MemoriFont,new SolidBrush(m_color),recTmp,strf);
+							m_memMemori.Graphics.DrawString(tmp,m_MemoriFont,brDRAW,recTmp,strf);
 						} 
 					}
 					else
@@ -591,6 +594,7 @@ namespace Cymeren.ZenriNia
 				//ペンの後始末
 				penDRAW.Dispose();
 				penMSDRAW.Dispose();
+				brDRAW.Dispose();
 			}
 
 			//再描画したので、フラグをクリア
@@ -603,6 +607,7 @@ namespace Cymeren.ZenriNia
 			{
 				font.Dispose();
 			}
+			strf.Dispose();
 		}
 
 		/// <summary>

@@ -161,6 +161,11 @@ namespace Cymeren.ZenriNia
         /// <param name="info"></param>
 		public void Insert(int index, AxisInfoY info)
 		{
+			// Add と同じく、Y軸は３本まで
+			if (Count >= 3)
+			{
+				throw new System.ArgumentOutOfRangeException("info", info, "AxisInfoYの数が規定の値を超えました。");
+			}
 			// Existing entries from the insert position are shifted up by one so display order
 			// keeps its gaps closed; ResetDispIndex renumbers afterwards anyway.
 			for (int i = index; i < Count; i++)

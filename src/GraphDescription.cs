@@ -291,6 +291,7 @@ namespace Cymeren.ZenriNia
                     description, font, Brushes.Black, poTextRect, strformat);
                 font.Dispose();
             }
+            strformat.Dispose();
         }
         /// <summary>
         /// バーの状態を再設定
@@ -350,6 +351,10 @@ namespace Cymeren.ZenriNia
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                m_memGraph.Dispose();
             }
             base.Dispose(disposing);
         }

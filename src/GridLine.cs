@@ -176,7 +176,7 @@ namespace Cymeren.ZenriNia
             }
 
             // 背景線の描画
-            using (Pen penY = new Pen(new SolidBrush(AxisY.AxisColor), 0.1f))
+            using (Pen penY = new Pen(AxisY.AxisColor, 0.1f))
             {
                 penY.DashStyle = DashStyle.Dot;
                 Int32 cnt = 0;
@@ -198,7 +198,7 @@ namespace Cymeren.ZenriNia
                 }
             }
             // x軸の描画
-            using (Pen penX = new Pen(new SolidBrush(m_Parent.AxisX.AxisColor), 0.1f))
+            using (Pen penX = new Pen(m_Parent.AxisX.AxisColor, 0.1f))
             {
                 penX.DashStyle = DashStyle.Dot;
                 int cnt = 0;
@@ -335,13 +335,14 @@ namespace Cymeren.ZenriNia
         /// </summary>
         public void Dispose()
         {
-            // Only the grid buffer is released here; the two image buffers stay allocated until
-            // they are collected.
+            // The grid buffer and the two image buffers are released here.
             if (m_memGraph != null)
             {
                 m_memGraph.Dispose();
                 m_memGraph = null;
             }
+            m_memImageUnit.Dispose();
+            m_memImage.Dispose();
         }
 
         #endregion

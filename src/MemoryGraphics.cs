@@ -249,11 +249,12 @@ namespace Cymeren.ZenriNia
         public void RotateFlip(RotateFlipType type)
         {
             // Swapping width and height by rotation changes the bitmap size, so m_size is read
-            // back from the bitmap. The existing Graphics object was created for the bitmap before
-            // it turned.
+            // back from the bitmap, and the Graphics object is made again for the turned bitmap.
             m_MemBitmap.RotateFlip(type);
             m_size.Width = m_MemBitmap.Width;
             m_size.Height = m_MemBitmap.Height;
+            m_Graphics.Dispose();
+            m_Graphics = Graphics.FromImage(m_MemBitmap);
         }
 
         /// <summary>

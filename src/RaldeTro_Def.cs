@@ -86,13 +86,13 @@ namespace Cymeren.ZenriNia
         public int AxisXDrawHeight
         {
             get {
-                // With no Y axes this returns 0 without calculating, because reading
-                // m_areaListAxisY[0] would throw.
+                // The layout is calculated first; with no Y axis area this returns 0, because
+                // reading m_areaListAxisY[0] would throw.
+                CalcArea();
                 if( m_areaListAxisY.Count == 0 )
                 {
                     return 0;
                 }
-                CalcArea();
                 return m_areaListAxisY[0].Height - 20; }
         }
 
