@@ -95,7 +95,7 @@ namespace Cymeren.ZenriNia
             {
                 // Series are laid out two per row, so rows = ceil(count / 2); e.g. 5 visible
                 // series give 3 rows.
-                int row = VisbleGraphCount;
+                int row = VisibleGraphCount;
                 int temp = 0;
                 if (Graph != null)
                 {
@@ -120,7 +120,7 @@ namespace Cymeren.ZenriNia
         /// <summary>
         /// 表示するグラフの数
         /// </summary>
-        public int VisbleGraphCount
+        public int VisibleGraphCount
         {
             get
             {

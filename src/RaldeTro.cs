@@ -464,7 +464,7 @@ namespace Cymeren.ZenriNia
                 // Every visible Y axis gets the same offset, worked out from the tallest axis.
                 // Example: a 600 px scale, a 300 px draw height and a scroll value of 100 give an
                 // offset of 200.
-                m_listAxisY[i].OffsetY = m_listAxisY[n].Mem_Memori.Height - m_GraphArea.AxisXDrawHeight - ScrollY.Value;
+                m_listAxisY[i].OffsetY = m_listAxisY[n].Mem_Memori.Height - m_GraphArea.AxisYDrawHeight - ScrollY.Value;
                 Invalidate( m_GraphArea.AreaListAxisY[i] );
                 m_listAxisY[i].ReDrawMomori();
             }
@@ -898,12 +898,12 @@ namespace Cymeren.ZenriNia
             int tiSize = (int)Math.Round((double)(axisY.Scale * axisY.ScaleWidth), 0);
             int bigTiSize = (int)Math.Round((double)(axisY.Scale * axisY.ScaleWidth * 10f), 0);
             ScrollY.Minimum = 0;
-            if (axisY.Mem_Memori.Height > m_GraphArea.AxisXDrawHeight)
+            if (axisY.Mem_Memori.Height > m_GraphArea.AxisYDrawHeight)
             {
                 ScrollY.Minimum = 0;
                 // The -1 pairs with the +1 below, so the initial value lands at the bottom of the
                 // range, where the lowest values are shown.
-                ScrollY.Maximum = axisY.Mem_Memori.Height - m_GraphArea.AxisXDrawHeight + bigTiSize - 1;
+                ScrollY.Maximum = axisY.Mem_Memori.Height - m_GraphArea.AxisYDrawHeight + bigTiSize - 1;
                 ScrollY.Enabled = true;
             }
             else

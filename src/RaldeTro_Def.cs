@@ -7,7 +7,7 @@ namespace Cymeren.ZenriNia
 {
     public partial class RaldeTro
     {
-    #region Auxiliary Definetion
+    #region Auxiliary Definition
     /// <summary>
     /// Lays out the control's client area into the whole graph area, the Y axis columns, the X axis
     /// strip and the plot rectangle. The result is cached until Invalidate is called.
@@ -83,7 +83,7 @@ namespace Cymeren.ZenriNia
             get { CalcArea(); return m_areaAxisX.Width - 50; }
         }
 
-        public int AxisXDrawHeight
+        public int AxisYDrawHeight
         {
             get {
                 // The layout is calculated first; with no Y axis area this returns 0, because
@@ -237,19 +237,19 @@ namespace Cymeren.ZenriNia
                 m_Parent.AxisYList.DrawHeight = height;
                 m_areaListAxisY.Add( new Rectangle( new Point( rectAll.Left + RaldeTro.AxisY_Margin, rectAll.Top ), new Size( m_Parent.AxisYList[0].Width, height  ) ) );
 
-                int nWith = 0;
+                int nWidth = 0;
                 // The extra Y axes are placed against the right edge. Their total width is added
                 // up first, then each axis is placed from the leftmost inward. So list element 1
                 // holds the rightmost axis, and later elements move left.
                 for( int i = 1; i < m_Parent.Y_Count; i++ )
                 {
-                    nWith += m_Parent.AxisYList[i].Width + RaldeTro.AxisY_Margin;
+                    nWidth += m_Parent.AxisYList[i].Width + RaldeTro.AxisY_Margin;
                 }
 
                 for( int i = m_Parent.Y_Count - 1; i >= 1; i-- )
                 {
-                    m_areaListAxisY.Add( new Rectangle( new Point( rectAll.Left + rectAll.Width - nWith + RaldeTro.AxisY_Margin, rectAll.Top ), new Size( m_Parent.AxisYList[i].Width, height ) ) );
-                    nWith -= m_Parent.AxisYList[i].Width + RaldeTro.AxisY_Margin;
+                    m_areaListAxisY.Add( new Rectangle( new Point( rectAll.Left + rectAll.Width - nWidth + RaldeTro.AxisY_Margin, rectAll.Top ), new Size( m_Parent.AxisYList[i].Width, height ) ) );
+                    nWidth -= m_Parent.AxisYList[i].Width + RaldeTro.AxisY_Margin;
                 }
             }
             #endregion
