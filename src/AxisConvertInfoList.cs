@@ -65,7 +65,7 @@ namespace Cymeren.ZenriNia
             {
                 // The previous tail of the list is found here so the new entry can be chained to
                 // it both ways.
-                infoPrev = (AxisConvertInfo)this[Count - 1];
+                infoPrev = this[Count - 1];
             }
 
             // 共通項目の設定

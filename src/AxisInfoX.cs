@@ -358,7 +358,7 @@ namespace Cymeren.ZenriNia
 
                         // 値の表示
                         SizeF szMemori = new SizeF(MEMORI_DISP_WIDTH, AXIS_MEMORI_WITDH * 2);
-                        RectangleF rectangle = new RectangleF(new PointF((float)(des), 10f), szMemori);
+                        RectangleF rectangle = new RectangleF(new PointF(des, 10f), szMemori);
 
                         // The label font is created once from the digit counts and reused until
                         // disposal.

@@ -397,10 +397,9 @@ namespace Cymeren.ZenriNia
 						if(m_bDispDesc)
 						{
 							//必要なメモリのサイズを作成
-							Rectangle tmpRec = RectDescription;
 							// Width and height are swapped because the caption is drawn
 							// horizontally and then rotated into the upright strip.
-							MemoryGraphics memDesc = new MemoryGraphics(tmpRec.Height,RectDescription.Width);
+							MemoryGraphics memDesc = new MemoryGraphics(RectDescription.Height,RectDescription.Width);
 
 							//横向きに直すので・・・
 							Rectangle tmpOrgRec = new Rectangle(Point.Empty,memDesc.Size);
@@ -451,7 +450,6 @@ namespace Cymeren.ZenriNia
 		protected override void DrawMem()
 		{
 			bool bRe = true;
-			Font font = null;
 			//font分解能計算
 			StringFormat strf = new StringFormat();
 
@@ -601,11 +599,6 @@ namespace Cymeren.ZenriNia
 			if(bRe)
 			{
 				m_bReDrawMem = false;
-			}
-			//フォント解放
-			if(font != null)
-			{
-				font.Dispose();
 			}
 			strf.Dispose();
 		}

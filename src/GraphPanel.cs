@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Xml.Serialization;
-#if !PocketPPC
-#endif
 namespace Cymeren.ZenriNia
 {
 	/// <summary>

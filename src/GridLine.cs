@@ -180,9 +180,8 @@ namespace Cymeren.ZenriNia
             {
                 penY.DashStyle = DashStyle.Dot;
                 Int32 cnt = 0;
-                foreach (Single point in AxisY.MemoriPoint)
+                foreach (Single y in AxisY.MemoriPoint)
                 {
-                    Single y = (Single)point;
                     // 一個ある点を省く
                     // （1つ余分にあるから、1つ表示しない
                     // and 表示間隔を空ける）
@@ -191,8 +190,8 @@ namespace Cymeren.ZenriNia
                     {
                         m_memGraph.Graphics.DrawLine(
                             penY,
-                            (Single)0.0f, (Single)y,
-                            (Single)m_memGraph.Width, (Single)y);
+                            0.0f, y,
+                            m_memGraph.Width, y);
                     }
                     cnt += 1;
                 }
@@ -202,9 +201,8 @@ namespace Cymeren.ZenriNia
             {
                 penX.DashStyle = DashStyle.Dot;
                 int cnt = 0;
-                foreach (Single point in m_Parent.AxisX.MemoriPoint)
+                foreach (Single x in m_Parent.AxisX.MemoriPoint)
                 {
-                    Single x = (Single)point;
                     // 一個ある点を省く
                     // （1つ余分にあるから、1つ表示しない
                     // and 表示間隔を空ける）
@@ -213,8 +211,8 @@ namespace Cymeren.ZenriNia
                     {
                         m_memGraph.Graphics.DrawLine(
                             penX,
-                            (Single)x, (Single)0.0f,
-                            (Single)x, (Single)m_memGraph.Height);
+                            x, 0.0f,
+                            x, m_memGraph.Height);
                     }
                     cnt += 1;
                 }

@@ -301,15 +301,7 @@ namespace Cymeren.ZenriNia
             if( rectAll.IsEmpty ) return;
 
             // border paint
-            SolidBrush brush = new SolidBrush( BackColor );
-            try
-            {
-                g.DrawRectangle( Pens.DarkGray, m_GraphArea.AreaAll );
-            }
-            finally
-            {
-                if( brush != null ) brush.Dispose();
-            }
+            g.DrawRectangle( Pens.DarkGray, m_GraphArea.AreaAll );
 
             Rectangle rectArea = Rectangle.Empty;
             // グラフ部分
@@ -359,8 +351,7 @@ namespace Cymeren.ZenriNia
                     // height. The bottom-right corner next to the X axis is left unpainted.
                     if( i == 0 )
                     {
-                        Rectangle tmp = m_GraphArea.AreaListAxisY[0];
-                        Rectangle rect1 = new Rectangle(new Point(tmp.Left + m_GraphArea.AreaListAxisY[0].Width - AxisY_Margin, m_GraphArea.AreaListAxisY[0].Top), new System.Drawing.Size( AxisY_Margin, m_GraphArea.AreaListAxisY[i].Height - AxisY_Margin ));
+                        Rectangle rect1 = new Rectangle(new Point(m_GraphArea.AreaListAxisY[0].Left + m_GraphArea.AreaListAxisY[0].Width - AxisY_Margin, m_GraphArea.AreaListAxisY[0].Top), new System.Drawing.Size( AxisY_Margin, m_GraphArea.AreaListAxisY[i].Height - AxisY_Margin ));
                         Rectangle rect2 = new Rectangle(m_GraphArea.AreaListAxisY[i].Location, new System.Drawing.Size(m_GraphArea.AreaListAxisY[i].Width - AxisY_Margin, m_GraphArea.AreaListAxisY[i].Height));
                         // 上
                         rectArea = Rectangle.Intersect( args.ClipRectangle, rect1 );
@@ -386,15 +377,11 @@ namespace Cymeren.ZenriNia
                 }
 
                 // Ｘ軸 / 単位部分
-                Rectangle tmp1 = m_GraphArea.AreaAxisX;
-                Point loc1 = tmp1.Location;
                 // The scale-value band skips the first 20 px of the X axis area and is
                 // AxisY_Margin high. The unit band below it uses the remaining height at full
                 // width.
-                Rectangle rect_val = new Rectangle( new Point( loc1.X + 20, m_GraphArea.AreaAxisX.Location.Y ), new System.Drawing.Size( m_GraphArea.AreaAxisX.Size.Width - 20, AxisY_Margin ) );
-                tmp1 = m_GraphArea.AreaAxisX;
-                Point value1 = tmp1.Location;
-                Rectangle rect_tani = new Rectangle( new Point( value1.X, m_GraphArea.AreaAxisX.Location.Y + AxisY_Margin ), new System.Drawing.Size( m_GraphArea.AreaAxisX.Size.Width, m_GraphArea.AreaAxisX.Size.Height - AxisY_Margin ) );
+                Rectangle rect_val = new Rectangle( new Point( m_GraphArea.AreaAxisX.Location.X + 20, m_GraphArea.AreaAxisX.Location.Y ), new System.Drawing.Size( m_GraphArea.AreaAxisX.Size.Width - 20, AxisY_Margin ) );
+                Rectangle rect_tani = new Rectangle( new Point( m_GraphArea.AreaAxisX.Location.X, m_GraphArea.AreaAxisX.Location.Y + AxisY_Margin ), new System.Drawing.Size( m_GraphArea.AreaAxisX.Size.Width, m_GraphArea.AreaAxisX.Size.Height - AxisY_Margin ) );
                 // 目盛り値部分
                 rectArea = Rectangle.Intersect( args.ClipRectangle, rect_val );
                 if( !( rectArea.IsEmpty ) )
@@ -835,9 +822,9 @@ namespace Cymeren.ZenriNia
                         // When zooming in, the scaled position is shifted right by 41 px plus one
                         // large step and capped at Maximum. When zooming out, it falls back to
                         // Minimum if the shifted value would not stay above it.
-                        if(((int)((double)ScrollX.Value * changeRatio) + tmpWidth + bigTiSize) < ScrollX.Maximum )
+                        if(((int)(ScrollX.Value * changeRatio) + tmpWidth + bigTiSize) < ScrollX.Maximum )
                         {
-                            ScrollX.Value = (int)( (double)ScrollX.Value * changeRatio ) + tmpWidth + bigTiSize;
+                            ScrollX.Value = (int)( ScrollX.Value * changeRatio ) + tmpWidth + bigTiSize;
                         }
                         else
                         {
@@ -846,9 +833,9 @@ namespace Cymeren.ZenriNia
                     }
                     else
                     {
-                        if( ( (int)( ( (double)ScrollX.Value * changeRatio ) - tmpWidth - bigTiSize ) ) > ScrollX.Minimum )
+                        if( ( (int)( ( ScrollX.Value * changeRatio ) - tmpWidth - bigTiSize ) ) > ScrollX.Minimum )
                         {
-                            ScrollX.Value = (int)((double)ScrollX.Value * changeRatio);
+                            ScrollX.Value = (int)(ScrollX.Value * changeRatio);
                         }
                         else
                         {
@@ -895,8 +882,8 @@ namespace Cymeren.ZenriNia
             }
             // The Y steps use the axis Scale multiplied by the tick width; X instead divides by
             // ConvValue.
-            int tiSize = (int)Math.Round((double)(axisY.Scale * axisY.ScaleWidth), 0);
-            int bigTiSize = (int)Math.Round((double)(axisY.Scale * axisY.ScaleWidth * 10f), 0);
+            int tiSize = (int)Math.Round(axisY.Scale * axisY.ScaleWidth, 0);
+            int bigTiSize = (int)Math.Round(axisY.Scale * axisY.ScaleWidth * 10f, 0);
             ScrollY.Minimum = 0;
             if (axisY.Mem_Memori.Height > m_GraphArea.AxisYDrawHeight)
             {

@@ -63,8 +63,7 @@ namespace Cymeren.ZenriNia
                 CalcArea();
                 if( m_areaListAxisY.Count > 0 )
                 {
-                    Rectangle tmp = m_areaListAxisY[0];
-                    rcAreaAxisY_Memori = new Rectangle( new Point( tmp.Left + 20,
+                    rcAreaAxisY_Memori = new Rectangle( new Point( m_areaListAxisY[0].Left + 20,
                         m_areaListAxisY[0].Top + 20 ), new System.Drawing.Size( 50, m_areaListAxisY[0].Height - 20 ) );
                 }
                 return rcAreaAxisY_Memori;
