@@ -192,11 +192,11 @@ namespace Cymeren.ZenriNia
 			{
 				// The buffer is 50 pixels for the scale plus 20 pixels for the rotated caption
 				// when it is shown.
-				int width = 50;
+				int width = AXISY_WIDTH;
 				//説明用の座標を作成
 				if(m_bDispDesc)
 				{
-					width += 20;
+					width += DESCRIPT_WIDTH;
 				}
 
 				bRe = m_memAll.CreateDoubleBuffer(width,m_height);
@@ -233,7 +233,7 @@ namespace Cymeren.ZenriNia
 			{
 				//通常のメモリ
 				//メモリと単位はそれぞれ２０座標
-				bRe = m_memMemori.CreateDoubleBuffer(50,(int)(this.ScaleWidth*(int)((this.RangeMax - this.RangeMin)/Scale)*ConvValue) + 1 + 20);
+				bRe = m_memMemori.CreateDoubleBuffer(AXISY_WIDTH,(int)(this.ScaleWidth*(int)((this.RangeMax - this.RangeMin)/Scale)*ConvValue) + 1 + MEMORI_DISP_HEIGHT);
 			}
 
 			//更新終了
@@ -265,7 +265,7 @@ namespace Cymeren.ZenriNia
 				{
 					// On a left axis with a caption, the caption takes the left 20 pixels, so the
 					// unit label starts after it.
-					po.X = 20;
+					po.X = DESCRIPT_WIDTH;
 				}
 				else
 				{
@@ -273,7 +273,7 @@ namespace Cymeren.ZenriNia
 				}
 				//最終行を明示的に設定
 				po.Y = 0;
-				m_rectTani = new Rectangle(po,new Size(50,TANI_HEIGHT));
+				m_rectTani = new Rectangle(po,new Size(AXISY_WIDTH,TANI_HEIGHT));
 			}
 
 			//メモリエリアを計算
@@ -297,7 +297,7 @@ namespace Cymeren.ZenriNia
 						memedge = 0;
 						if(m_bDispDesc)
 						{
-							desc = 20;
+							desc = DESCRIPT_WIDTH;
 						}
 						else
 						{
@@ -309,13 +309,13 @@ namespace Cymeren.ZenriNia
 						desc = 0;
 						// On a right axis the scale sits at the left edge and the caption follows
 						// at x = 50.
-						memedge = 50;
+						memedge = AXISY_WIDTH;
 					}
 
 					//メモリ領域を作成
-					m_rectMem = new Rectangle(new Point(desc,y),new Size(50,height));
+					m_rectMem = new Rectangle(new Point(desc,y),new Size(AXISY_WIDTH,height));
 					//説明用の座標を作成
-					m_rectDesc = new Rectangle(new Point(memedge,y),new Size(20,height));
+					m_rectDesc = new Rectangle(new Point(memedge,y),new Size(DESCRIPT_WIDTH,height));
 
 				}
 			}
@@ -583,9 +583,9 @@ namespace Cymeren.ZenriNia
 					y = btmin - m_CurrentInfo.ScaleWidth*(float)this.ConvValue*cnt*5;
 					// A position that would land just above the top margin is pinned to 10 so the
 					// last tick is still drawn.
-					if(y > 0 && 10+1 > y)
+					if(y > 0 && btmax+1 > y)
 					{
-						y = 10;
+						y = btmax;
 					}
 					starty = y - 10;
 				}

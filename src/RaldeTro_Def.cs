@@ -46,9 +46,9 @@ namespace Cymeren.ZenriNia
         public System.Drawing.Rectangle AreaAxisX_Memori
         {
             get { CalcArea(); 
-                // The 50 px cut and the fixed height of 30 match the 50 px excluded from the plot
-                // width and the X scroll width.
-                return new Rectangle( m_areaAxisX.Location, new Size( m_areaAxisX.Width - 50, 30 ) ); }
+                // The unit caption's width is cut, as it is from the plot width and the X scroll
+                // width, and the height is that of the tick strip.
+                return new Rectangle( m_areaAxisX.Location, new Size( m_areaAxisX.Width - AxisInfoX.TANI_WIDTH, AxisInfoX.AXISX_HEIGHT ) ); }
         }
 
         public List<System.Drawing.Rectangle> AreaListAxisY
@@ -63,8 +63,8 @@ namespace Cymeren.ZenriNia
                 CalcArea();
                 if( m_areaListAxisY.Count > 0 )
                 {
-                    rcAreaAxisY_Memori = new Rectangle( new Point( m_areaListAxisY[0].Left + 20,
-                        m_areaListAxisY[0].Top + 20 ), new System.Drawing.Size( 50, m_areaListAxisY[0].Height - 20 ) );
+                    rcAreaAxisY_Memori = new Rectangle( new Point( m_areaListAxisY[0].Left + AxisInfoY.DESCRIPT_WIDTH,
+                        m_areaListAxisY[0].Top + AxisInfoY.TANI_HEIGHT ), new System.Drawing.Size( AxisInfoY.AXISY_WIDTH, m_areaListAxisY[0].Height - AxisInfoY.TANI_HEIGHT ) );
                 }
                 return rcAreaAxisY_Memori;
             }
@@ -79,7 +79,7 @@ namespace Cymeren.ZenriNia
 
         public int AxisXDrawWidth
         {
-            get { CalcArea(); return m_areaAxisX.Width - 50; }
+            get { CalcArea(); return m_areaAxisX.Width - AxisInfoX.TANI_WIDTH; }
         }
 
         public int AxisYDrawHeight
@@ -92,7 +92,7 @@ namespace Cymeren.ZenriNia
                 {
                     return 0;
                 }
-                return m_areaListAxisY[0].Height - 20; }
+                return m_areaListAxisY[0].Height - AxisInfoY.TANI_HEIGHT; }
         }
 
         public void Invalidate()
@@ -277,10 +277,10 @@ namespace Cymeren.ZenriNia
             #region グラフ
             if( bRet )
             {
-                // The plot starts 20 px below the top of the area and runs to 50 px short of the X
-                // strip's right end. The +1 includes the origin row.
-                m_areaGraph = new Rectangle(m_poOriginal.X, m_areaAll.Top + 20, m_areaAxisX.Right - 50 - m_poOriginal.X, 
-                    m_poOriginal.Y - (m_areaAll.Top + 20) + 1);
+                // The plot starts below the Y axes' unit label (20 px) and ends where the X axis's
+                // unit caption (50 px) begins. The +1 includes the origin row.
+                m_areaGraph = new Rectangle(m_poOriginal.X, m_areaAll.Top + AxisInfoY.TANI_HEIGHT, m_areaAxisX.Right - AxisInfoX.TANI_WIDTH - m_poOriginal.X, 
+                    m_poOriginal.Y - (m_areaAll.Top + AxisInfoY.TANI_HEIGHT) + 1);
             }
             #endregion
             if( bRet )

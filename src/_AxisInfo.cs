@@ -429,7 +429,7 @@ namespace Cymeren.ZenriNia
                     // buffer size. It is 50 with the description and 30 without.
                     if (m_bDispDesc)
                     {
-                        height = AXISY_WIDTH;
+                        height = AXISX_HEIGHT + DESCRIPT_WIDTH;
                     }
                     else
                     {
@@ -456,7 +456,7 @@ namespace Cymeren.ZenriNia
                     {
                         // For a Y axis the reported width is 70 with the description and 50
                         // without.
-                        width = 20 + 50;
+                        width = DESCRIPT_WIDTH + AXISY_WIDTH;
                     }
                     else
                     {
